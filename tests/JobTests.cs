@@ -159,7 +159,8 @@ public class JobTests
 		GameObject player = Obj("PlayerCar1"), second = Obj("Enemy_AICar02"), third = Obj("Enemy_AICar03");
 		Assert.Same(player, Get<AI_Script>("Enemy_AICar02").PlayerCar);
 		Assert.True((bool)Field(Get<AI_Script1>("Enemy_AICar01"), "bol1"));
-		Frames(150);
+		Frames(160);
+		Assert.Equal(0, second.rigidbody.velocity.magnitude);
 		Engine.Collide(second, Obj("Ground"), Obj("Enemy_AICar02_FL"));
 		Frames(20);
 		Assert.True(second.rigidbody.velocity.magnitude > 3);
@@ -183,6 +184,7 @@ public class JobTests
 		Engine.Trigger(Obj("3"), Obj("Enemy_AICar01"), true);
 		Frames(1);
 		Assert.False(Drawn("Wrong Way"));
+		Assert.DoesNotContain(Engine.Lines, l => l.StartsWith("exception"));
 		Engine.Trigger(Obj("1"), Obj("PlayerCar1"), true);
 		Frames(1);
 		Assert.Equal((1, 3), (carsController_Script.player_checkPoint, carsController_Script.enemy1_checkPoint));
@@ -207,7 +209,7 @@ public class JobTests
 		}
 		Frames(1);
 		Assert.Equal("gameOverScene", Scene);
-		Assert.True(Printed("audio: play bgMusic_MenuClip volume 0.025"));
+		Assert.Equal("bgMusic_MenuClip", Get<StartUpSoundController_Script>("StartUpSoundController").bgMusic.clip.name);
 		string[] names = Engine.Gui.Where(g => g.StartsWith("Label labelsSyle")).Select(g => g.Split('"')[1]).ToArray();
 		Assert.Equal(new[] { "Enemy 1", "Player", "Enemy 2", "Enemy 3", "Enemy 4", "Enemy 5" }, names.Take(6));
 		Assert.Equal(Timer_Script.setTimeFormatforDisplay(Timer_Script.enemy1_Timer), names[6]);
