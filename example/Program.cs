@@ -62,13 +62,16 @@ public static class Program
 				{
 					Vector3 v = go.rigidbody ? go.rigidbody.velocity : go.GetComponent<CharacterController>() ? go.GetComponent<CharacterController>().velocity : Vector3.zero;
 					Console.WriteLine($"{go.name}: position {go.transform.position} yaw {go.transform.eulerAngles.y:0.#} velocity {v} active {go.activeInHierarchy}");
+					if (go.renderer) Console.WriteLine($"  material alpha {go.renderer.material.color.a:0.###} offset {go.renderer.material.GetTextureOffset("_MainTex")} scale {go.renderer.material.GetTextureScale("_MainTex")}");
+					if (go.particleEmitter) Console.WriteLine($"  emit {go.particleEmitter.emit}");
+					if (go.GetComponent<MeshFilter>()) Console.WriteLine($"  mesh heights {string.Join(" ", go.GetComponent<MeshFilter>().mesh.vertices.Select(p => p.y.ToString("0.###")))}");
 				}
 				break;
 			case "prefs": Console.WriteLine(Engine.Prefs()); break;
 			case "gizmos": Engine.DrawGizmos(); break;
 			case "meshes":
-				Mesh[] meshes = Triangles.GetMeshes(int.Parse(w[1]), int.Parse(w[2]));
-				Console.WriteLine($"meshes: {meshes.Length} of {string.Join(", ", meshes.Select(m => m.triangles.Length / 3))} triangles");
+				Mesh[] before = Triangles.meshes, meshes = Triangles.GetMeshes(int.Parse(w[1]), int.Parse(w[2]));
+				Console.WriteLine($"meshes: {meshes.Length} of {string.Join(", ", meshes.Select(m => m.triangles.Length / 3))} triangles{(meshes == before ? " (cached)" : "")}");
 				break;
 			case "cleanup": Triangles.Cleanup(); Console.WriteLine("meshes: " + (Triangles.meshes == null ? "none" : "kept")); break;
 			default: Console.WriteLine("? unknown command " + w[0]); break;

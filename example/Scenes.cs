@@ -202,7 +202,7 @@ public static class Scenes
 		carsController_Script cars = Add<carsController_Script>(Make("carsController"));
 		cars.playerCarArray = players;
 		cars.enemyCarArray = enemies;
-		Add<CameraSmoothFollow_Script>(Make("Main Camera", new Vector3(0, 6, 80))).targetsArray = players;
+		Add<CameraSmoothFollow_Script>(Make("MainCamera", new Vector3(0, 6, 80))).targetsArray = players;
 		Add<Timer_Script>(Make("Timer"));
 		Add<SoundController_Script>(Make("SoundController"));
 		GameObject ad = Make("LeadBoltAd");

@@ -143,7 +143,7 @@ public class JobTests
 		Assert.Equal((600f, -25f), (wheel.motorTorque, wheel.steerAngle));
 		Assert.True(car.rigidbody.velocity.magnitude > 0);
 		Assert.True(Printed("audio: play bgMusic_GamePlayClip volume 0.025") && Printed("audio: play engineSound_Clip volume 0.5"));
-		Vector3 behind = car.transform.position - Obj("Main Camera").transform.position;
+		Vector3 behind = car.transform.position - Obj("MainCamera").transform.position;
 		Assert.Equal(16, new Vector3(behind.x, 0, behind.z).magnitude, 0);
 		Vector3 mesh = Obj("PlayerCar2_FrontLeft_Mesh").transform.position;
 		Assert.Equal(wheel.transform.position.x, mesh.x, 3);
