@@ -3,6 +3,7 @@
 // shows none.
 using UnityEngine;
 
+[System.Serializable]
 public class LeadBoltAd : MonoBehaviour
 {
 	public virtual void ShowInter()
