@@ -132,18 +132,19 @@ public static class Scenes
 		Box(ground, new Vector3(400, 1, 400));
 		var inner = new WayPoint[TrackPoints];
 		var outer = new WayPoint2[TrackPoints];
+		T WayPointAt<T>(int k, float radius) where T : Component
+		{
+			GameObject point = Make("WayPoint_" + k, Track(k, radius, out float yaw), yaw);
+			Box(point, new Vector3(6, 4, 6), true);
+			return Add<T>(point);
+		}
 		for (int k = 1; k <= TrackPoints; k++)
 		{
-			Vector3 p = Track(k, TrackRadius - 4, out float yaw);
-			GameObject a = Make("WayPoint_" + k, p, yaw);
-			Box(a, new Vector3(6, 4, 6), true);
-			inner[k - 1] = Add<WayPoint>(a);
-			GameObject b = Make("WayPoint_" + k, Track(k, TrackRadius + 4, out yaw), yaw);
-			Box(b, new Vector3(6, 4, 6), true);
-			outer[k - 1] = Add<WayPoint2>(b);
+			inner[k - 1] = WayPointAt<WayPoint>(k, TrackRadius - 4);
+			outer[k - 1] = WayPointAt<WayPoint2>(k, TrackRadius + 4);
 			if (k < TrackPoints)
 			{
-				GameObject checkPoint = Make(k.ToString(), Track(k, TrackRadius, out yaw), yaw, "checkPoints");
+				GameObject checkPoint = Make(k.ToString(), Track(k, TrackRadius, out float yaw), yaw, "checkPoints");
 				Box(checkPoint, new Vector3(24, 4, 1), true);
 				Add<CheckPointController_Script>(checkPoint);
 			}

@@ -60,8 +60,10 @@ namespace UnityStandIn
 
 		internal static IEnumerable<GameObject> Live() => objects.ToArray().Where(g => g.activeInHierarchy);
 
+		internal static IEnumerable<T> Components<T>() => Live().SelectMany(g => g.components.ToArray()).OfType<T>();
+
 		static IEnumerable<MonoBehaviour> Behaviours() =>
-			Live().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(b => b.enabled && b.gameObject && b.gameObject.activeInHierarchy);
+			Components<MonoBehaviour>().Where(b => b.enabled && b.gameObject && b.gameObject.activeInHierarchy);
 
 		static MethodInfo Method(Type type, string name)
 		{
@@ -88,22 +90,28 @@ namespace UnityStandIn
 			return true;
 		}
 
-		static void CallAll(string name, object arg = null)
+		static void CallAll(string name)
 		{
-			foreach (MonoBehaviour b in Behaviours()) Call(b, name, arg ?? NoArgument);
+			foreach (MonoBehaviour b in Behaviours()) Call(b, name, NoArgument);
+		}
+
+		/// <summary>Calls the named method on every component of the object; true if one had it.</summary>
+		static bool Deliver(GameObject go, string name, object arg)
+		{
+			bool received = false;
+			foreach (Component c in go.components.ToArray()) received |= Call(c, name, arg);
+			return received;
 		}
 
 		internal static void Send(GameObject go, string name, object arg)
 		{
-			bool received = false;
-			foreach (Component c in go.components.ToArray()) received |= Call(c, name, arg);
-			if (!received) Print($"SendMessage {name} has no receiver!");
+			if (!Deliver(go, name, arg)) Print($"SendMessage {name} has no receiver!");
 		}
 
 		/// <summary>Awake for every behaviour of an active object that has not had it.</summary>
 		public static void Awaken()
 		{
-			foreach (MonoBehaviour b in Live().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(b => !b.awoken))
+			foreach (MonoBehaviour b in Components<MonoBehaviour>().Where(b => !b.awoken))
 			{
 				b.awoken = true;
 				Call(b, "Awake", NoArgument);
@@ -182,16 +190,16 @@ namespace UnityStandIn
 		static void FixedStep()
 		{
 			float dt = Time.fixedDeltaTime;
-			foreach (CharacterController cc in Live().SelectMany(g => g.components).OfType<CharacterController>().ToArray())
+			foreach (CharacterController cc in Components<CharacterController>())
 			{
 				cc.velocity = (cc.transform.position - cc.lastPosition) / dt;
 				cc.lastPosition = cc.transform.position;
 			}
 			CallAll("FixedUpdate");
-			var wheels = Live().SelectMany(g => g.components).OfType<WheelCollider>().ToArray();
-			foreach (Rigidbody rb in Live().SelectMany(g => g.components).OfType<Rigidbody>().ToArray())
+			ILookup<Rigidbody, WheelCollider> wheels = Components<WheelCollider>().ToLookup(w => w.attachedRigidbody);
+			foreach (Rigidbody rb in Components<Rigidbody>())
 			{
-				WheelCollider[] own = wheels.Where(w => w.attachedRigidbody == rb).ToArray();
+				WheelCollider[] own = wheels[rb].ToArray();
 				foreach (WheelCollider w in own) rb.force += w.transform.forward * (w.motorTorque / w.radius);
 				if (own.Length > 0)
 				{
@@ -292,8 +300,8 @@ namespace UnityStandIn
 		public static void Trigger(GameObject a, GameObject b, bool enter)
 		{
 			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-			foreach (Component c in a.components.ToArray()) Call(c, message, b.collider);
-			foreach (Component c in b.components.ToArray()) Call(c, message, a.collider);
+			Deliver(a, message, b.collider);
+			Deliver(b, message, a.collider);
 		}
 
 		/// <summary>A collides with B, the contact on A's part: enter now, and stay on every physics step until Separate.</summary>
@@ -312,8 +320,8 @@ namespace UnityStandIn
 			Vector3 at = c.b.transform.position;
 			var toA = new Collision { collider = c.b, contacts = new[] { new ContactPoint { point = at, thisCollider = c.part, otherCollider = c.b } } };
 			var toB = new Collision { collider = c.part, contacts = new[] { new ContactPoint { point = at, thisCollider = c.b, otherCollider = c.part } } };
-			foreach (Component x in c.a.gameObject.components.ToArray()) Call(x, message, toA);
-			foreach (Component x in c.b.gameObject.components.ToArray()) Call(x, message, toB);
+			Deliver(c.a.gameObject, message, toA);
+			Deliver(c.b.gameObject, message, toB);
 		}
 
 		public static void DrawGizmos()
@@ -341,7 +349,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public float deltaTime;
 		public TouchPhase phase;
@@ -446,7 +453,7 @@ namespace UnityEngine
 				best = enter;
 				found = true;
 				float s = -Math.Sign(axis == 0 ? d.x : axis == 1 ? d.y : d.z);
-				hitInfo = new RaycastHit { collider = c, distance = enter, point = origin + d * enter,
+				hitInfo = new RaycastHit { collider = c, point = origin + d * enter,
 					normal = axis == 0 ? new Vector3(s, 0, 0) : axis == 1 ? new Vector3(0, s, 0) : new Vector3(0, 0, s) };
 			}
 			return found;

@@ -50,7 +50,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 
 		public static Object FindObjectOfType(Type type) =>
-			Engine.Live().SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+			Engine.Components<Component>().FirstOrDefault(type.IsInstanceOfType);
 	}
 
 	public sealed class GameObject : Object
@@ -238,7 +238,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point, normal;
-		public float distance;
 		public Collider collider;
 	}
 
@@ -252,13 +251,11 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public GameObject gameObject => collider.gameObject;
 	}
 
 	public class Renderer : Component
 	{
 		Material shared;
-		public bool enabled = true;
 		public Material material { get => shared ??= new Material(); set => shared = value; }
 	}
 
@@ -331,7 +328,7 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
-		public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" },
+		public GUIStyle label = new GUIStyle { name = "label" },
 			button = new GUIStyle { name = "button" }, window = new GUIStyle { name = "window" };
 	}
 

@@ -20,7 +20,6 @@ namespace UnityScript.Lang
 			}
 		}
 
-		public int length => items.Count;
 		public void sort() => items.Sort(Comparer.Default.Compare);
 	}
 

@@ -25,7 +25,7 @@ static class Game
 		Scenes.Begin(scene);
 	}
 
-	/// <summary>Through the garage (with that car stored) to level 1's race.</summary>
+	/// <summary>Level 1's race, with that car stored as the garage and level select leave it.</summary>
 	public static void Race(int car = 1)
 	{
 		Begin(null, () => { PlayerPrefs.SetInt("SelectedPlayerCar", car); PlayerPrefs.SetInt("LevelNumer", 1); });
