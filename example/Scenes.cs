@@ -82,6 +82,16 @@ public static class Scenes
 		return w;
 	}
 
+	/// <summary>A race car's rigidbody, driven by PlayerCar_Script through two front wheels.</summary>
+	static PlayerCar_Script Drivable(GameObject car)
+	{
+		Add<Rigidbody>(car).mass = 1000;
+		PlayerCar_Script script = Add<PlayerCar_Script>(car);
+		script.FrontLeftWheel = Wheel(car, car.name + "_FrontLeft", -0.8f, 1.3f, 0.35f);
+		script.FrontRightWheel = Wheel(car, car.name + "_FrontRight", 0.8f, 1.3f, 0.35f);
+		return script;
+	}
+
 	static GameObject Prefab(string name) => Engine.Prefab(new GameObject(name));
 
 	/// <summary>Six cars in a row behind Target1, the first shown; Target2 lies beyond Target1.</summary>
@@ -165,12 +175,9 @@ public static class Scenes
 		{
 			GameObject car = players[i] = Make("PlayerCar" + (i + 1), Track(-0.02f, TrackRadius, out float yaw), yaw, "playerCar");
 			car.SetActive(false);
-			Add<Rigidbody>(car).mass = 1000;
 			Box(car, new Vector3(2, 1.5f, 4));
 			Box(Make("FL_Collider", car.transform.TransformPoint(new Vector3(-0.8f, 0, 1.8f)), yaw, parent: car), new Vector3(0.5f, 0.5f, 0.5f));
-			PlayerCar_Script script = Add<PlayerCar_Script>(car);
-			script.FrontLeftWheel = Wheel(car, car.name + "_FrontLeft", -0.8f, 1.3f, 0.35f);
-			script.FrontRightWheel = Wheel(car, car.name + "_FrontRight", 0.8f, 1.3f, 0.35f);
+			PlayerCar_Script script = Drivable(car);
 			foreach (WheelCollider wheel in new[] { script.FrontLeftWheel, script.FrontRightWheel })
 			{
 				WheelAlignment_Script mesh = Add<WheelAlignment_Script>(Make(wheel.name + "_Mesh", wheel.transform.position, yaw, parent: car));
@@ -216,15 +223,16 @@ public static class Scenes
 		MoreGames_Script list = Add<MoreGames_Script>(Make("MoreGames"));
 		list.mainMenuSceneName = "mainMenuScene";
 		list.listMargin = new Vector2(10, 10);
-		list.IconGame = Enumerable.Range(1, 4).Select(i => new Texture2D { name = "IconGame" + i }).ToArray();
-		list.textHeading = Enumerable.Range(1, 4).Select(i => "Game " + i).ToArray();
-		list.textDetail = Enumerable.Range(1, 4).Select(i => "About game " + i).ToArray();
-		list.textlink = Enumerable.Range(1, 4).Select(i => "https://example.com/game" + i).ToArray();
+		list.IconGame = Enumerable.Range(1, 8).Select(i => new Texture2D { name = "IconGame" + i }).ToArray();
+		list.textHeading = Enumerable.Range(1, 8).Select(i => "Game " + i).ToArray();
+		list.textDetail = Enumerable.Range(1, 8).Select(i => "About game " + i).ToArray();
+		list.textlink = Enumerable.Range(1, 8).Select(i => "https://example.com/game" + i).ToArray();
 	}
 
 	/// <summary>
 	/// Snow falling on a SnowSurfaces mesh, SnowParticles, a Player under which footprints fall, a
-	/// Shelter trigger that stops the snow, a Car that leaves prints too, and the Ground.
+	/// Shelter trigger that stops the snow, a Car that drives like the race cars and leaves prints
+	/// too, and the Ground.
 	/// </summary>
 	static void Snow()
 	{
@@ -255,7 +263,7 @@ public static class Scenes
 		SnowFootprints steps = Add<SnowFootprints>(player);
 		GameObject car = Make("Car", new Vector3(20, 0.5f, 20));
 		Box(car, new Vector3(2, 1.5f, 4));
-		Add<Rigidbody>(car);
+		Drivable(car);
 		Add<AudioSource>(car);
 		t tracks = Add<t>(car);
 		foreach (object prints in new object[] { steps, tracks })

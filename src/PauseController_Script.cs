@@ -2,9 +2,9 @@
  * Draws an in-race pause button and a pause overlay with IMGUI, laid out on a fixed 1024x768
  * canvas that is scaled to the screen. Pressing pause sets the static paused flag, disables car
  * controls and zeroes both sound volumes. On the next paused frame the interstitial is requested
- * once, and time is held at zero. The menu buttons only set flags, which later steps of the same
- * OnGUI pass turn into restoring time, controls and volume, removing the ad object and, for two of
- * them, loading a scene.
+ * once, while the ad object is still there, and time is held at zero. The menu buttons only set
+ * flags, which later steps of the same OnGUI pass turn into restoring time, controls and volume,
+ * removing the ad object and, for two of them, loading a scene.
  */
 using System;
 using UnityEngine;
@@ -25,7 +25,7 @@ public class PauseController_Script : MonoBehaviour
     public StartUpSoundController_Script startUpSoundController;
     /// <summary>
     /// Set when pausing and cleared after the first paused frame, so the interstitial is requested
-    /// exactly once per pause.
+    /// at most once per pause.
     /// </summary>
     private bool showLeadBolt;
     private float originalWidth;
@@ -92,7 +92,8 @@ public class PauseController_Script : MonoBehaviour
         {
             if (this.showLeadBolt)
             {
-                this.adsObj.SendMessage("ShowInter");
+                if (this.adsObj)
+                    this.adsObj.SendMessage("ShowInter");
                 this.showLeadBolt = false;
             }
             // Time is reassigned on every paused frame, so it stays frozen even if other code

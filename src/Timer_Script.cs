@@ -76,11 +76,18 @@ public class Timer_Script : MonoBehaviour
 	/// of progress (checkpoint + 1200 per lap) by which it trails the player, plus its number times
 	/// 0.01 s, so that no two times are the same.
 	/// </summary>
+	private static float finishTime(float time, int lapCount, int checkPoint, int number)
+	{
+		if (time != 0)
+		{
+			return time;
+		}
+		int playerProgress = carsController_Script.player_checkPoint + 1200 * carsController_Script.player_lapCount;
+		return timer + 0.1f * (playerProgress - checkPoint - 1200 * lapCount) + number * 0.01f;
+	}
+
 	public static void assignTimersToEachCar()
 	{
-		int playerProgress = carsController_Script.player_checkPoint + 1200 * carsController_Script.player_lapCount;
-		float finishTime(float time, int lapCount, int checkPoint, int number) =>
-			time != 0 ? time : timer + 0.1f * (playerProgress - checkPoint - 1200 * lapCount) + number * 0.01f;
 		tempHash.Clear();
 		player_Timer = finishTime(player_Timer, carsController_Script.player_lapCount, carsController_Script.player_checkPoint, 0);
 		enemy1_Timer = finishTime(enemy1_Timer, carsController_Script.enemy1_lapCount, carsController_Script.enemy1_checkPoint, 1);

@@ -105,6 +105,7 @@ namespace UnityStandIn
 
 		internal static void Send(GameObject go, string name, object arg)
 		{
+			if (go.destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
 			if (!Deliver(go, name, arg)) Print($"SendMessage {name} has no receiver!");
 		}
 
@@ -317,9 +318,8 @@ namespace UnityStandIn
 
 		static void Touch(Contact c, string message)
 		{
-			Vector3 at = c.b.transform.position;
-			var toA = new Collision { collider = c.b, contacts = new[] { new ContactPoint { point = at, thisCollider = c.part, otherCollider = c.b } } };
-			var toB = new Collision { collider = c.part, contacts = new[] { new ContactPoint { point = at, thisCollider = c.b, otherCollider = c.part } } };
+			var toA = new Collision { collider = c.b, contacts = new[] { new ContactPoint { thisCollider = c.part } } };
+			var toB = new Collision { collider = c.part, contacts = new[] { new ContactPoint { thisCollider = c.b } } };
 			Deliver(c.a.gameObject, message, toA);
 			Deliver(c.b.gameObject, message, toB);
 		}
@@ -344,8 +344,8 @@ namespace UnityEngine
 		public static float timeScale = 1;
 	}
 
-	public enum KeyCode { None, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, Escape = 27 }
+	public enum TouchPhase { Began, Moved, Ended = 3, Canceled }
 
 	public struct Touch
 	{

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's immediate-mode GUI (GUI class): nothing is drawn; each Box,
-// Label, Button, DrawTexture, Window and scroll view of a frame is recorded in Engine.Gui, and a
+// Label, Button, DrawTexture, Window and scroll view of a frame is recorded in Engine.Gui. A
 // Button is true when the frame's click lies in its rect, mapped through GUI.matrix and the
-// enclosing Window and scroll view offsets.
+// enclosing Window and scroll view offsets; the first such Button takes the click, and no later
+// one in that frame sees it. A scroll view keeps its position within its content.
+using System;
 using System.Collections.Generic;
 using UnityStandIn;
 
@@ -43,7 +45,14 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) => Label(position, text, skin.label);
 		public static void Label(Rect position, string text, GUIStyle style) => Draw("Label", style?.name, text, position);
 		public static bool Button(Rect position, string text) => Button(position, text, skin.button);
-		public static bool Button(Rect position, string text, GUIStyle style) => Draw("Button", style?.name, text, position);
+
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			if (!Draw("Button", style?.name, text, position)) return false;
+			Input.click = null;
+			return true;
+		}
+
 		public static void DrawTexture(Rect position, Texture image) => Draw("DrawTexture", image?.name, "", position);
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) => DrawTexture(position, image);
 
@@ -60,6 +69,8 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			Draw("ScrollView", "", "", position);
+			scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0, Math.Max(0, viewRect.width - position.width));
+			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0, Math.Max(0, viewRect.height - position.height));
 			origins.Push(origin);
 			origin += new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y);
 			return scrollPosition;

@@ -108,11 +108,9 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public override string name => gameObject.name;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		public bool CompareTag(string t) => gameObject.CompareTag(t);
 		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
 		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
@@ -120,7 +118,6 @@ namespace UnityEngine
 		public Collider collider => gameObject.collider;
 		public Renderer renderer => gameObject.renderer;
 		public AudioSource audio => gameObject.audio;
-		public ParticleEmitter particleEmitter => gameObject.particleEmitter;
 	}
 
 	public class Behaviour : Component
@@ -161,7 +158,7 @@ namespace UnityEngine
 			set => localRotation = parent is null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value.x, value.y, value.z); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 up => rotation * Vector3.up;
@@ -207,7 +204,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>rpm and the ground hit are the host's values; the physics step works them out from the car's rigidbody.</summary>
+	/// <summary>The physics step works out rpm and the ground hit from the car's rigidbody.</summary>
 	public class WheelCollider : Collider
 	{
 		public Vector3 center;
@@ -230,7 +227,7 @@ namespace UnityEngine
 
 	public struct WheelHit
 	{
-		public Vector3 point, normal;
+		public Vector3 point;
 		public float sidewaysSlip;
 		public Collider collider;
 	}
@@ -243,8 +240,7 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point;
-		public Collider thisCollider, otherCollider;
+		public Collider thisCollider;
 	}
 
 	public class Collision
@@ -279,21 +275,12 @@ namespace UnityEngine
 		Vector3[] verts = new Vector3[0];
 		public int[] triangles = new int[0];
 		public Vector2[] uv, uv2;
-		public Vector3[] normals = new Vector3[0];
 
 		/// <summary>A copy, as in Unity: changes show only once assigned back.</summary>
 		public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
 
-		public void RecalculateNormals()
-		{
-			normals = new Vector3[verts.Length];
-			for (int i = 0; i + 2 < triangles.Length; i += 3)
-			{
-				Vector3 n = Vector3.Cross(verts[triangles[i + 1]] - verts[triangles[i]], verts[triangles[i + 2]] - verts[triangles[i]]);
-				for (int k = 0; k < 3; k++) normals[triangles[i + k]] += n;
-			}
-			for (int i = 0; i < normals.Length; i++) normals[i] = normals[i].normalized;
-		}
+		/// <summary>No renderer, so no normals to light.</summary>
+		public void RecalculateNormals() { }
 	}
 
 	/// <summary>No sound: playing prints an audio line.</summary>
@@ -347,16 +334,21 @@ namespace UnityEngine
 		public bool isDone { get; internal set; }
 	}
 
-	public enum HideFlags { None = 0, DontSave = 52 }
-	public enum Space { World, Self }
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum HideFlags { DontSave = 52 }
+	public enum Space { Self = 1 }
+	public enum ScaleMode { ScaleToFit = 2 }
+	public enum RuntimePlatform { Android = 11 }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public sealed class HideInInspector : Attribute { }

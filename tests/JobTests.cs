@@ -99,7 +99,8 @@ public class JobTests
 		Click(300, 200);
 		Assert.Equal(("loadingScene", 1), (Scene, PlayerPrefs.GetInt("LevelNumer")));
 		Engine.LoadScene("levelScene");
-		Click(700, 200);
+		Click(820, 300);
+		Frames(1);
 		Assert.True(Drawn("atleast 3rd in Level 1") && Drawn("DrawTexture lockLevelTexture \"\" 540,113"));
 		Click(820, 300);
 		Frames(1);
@@ -159,10 +160,10 @@ public class JobTests
 		GameObject player = Obj("PlayerCar1"), second = Obj("Enemy_AICar02"), third = Obj("Enemy_AICar03");
 		Assert.Same(player, Get<AI_Script>("Enemy_AICar02").PlayerCar);
 		Assert.True((bool)Field(Get<AI_Script1>("Enemy_AICar01"), "bol1"));
-		Frames(160);
-		Assert.Equal(0, second.rigidbody.velocity.magnitude);
 		Engine.Collide(second, Obj("Ground"), Obj("Enemy_AICar02_FL"));
-		Frames(20);
+		Frames(140);
+		Assert.Equal(0, second.rigidbody.velocity.magnitude);
+		Frames(40);
 		Assert.True(second.rigidbody.velocity.magnitude > 3);
 		Assert.Equal(0, third.rigidbody.velocity.magnitude);
 		Assert.NotEqual(0, Obj("Enemy_AICar02_FL").transform.localEulerAngles.y);
@@ -228,18 +229,28 @@ public class JobTests
 	public void Pause()
 	{
 		Race(1);
-		Frames(151);
+		Frames(100);
+		Click(900, 300);
+		Assert.False(PauseController_Script.paused);
+		Frames(50);
 		Click(900, 300);
 		Assert.True(PauseController_Script.paused && PlayerCar_Script.disableControls);
 		Assert.Equal(0, SoundController_Script.EVolume);
 		Frames(2);
 		Assert.Equal(0, Time.timeScale);
 		Assert.Single(Engine.Lines, "ad: interstitial asked for, none shown");
-		Click(600, 200);
-		Assert.Equal(1, Time.timeScale);
+		Click(600, 280);
+		Frames(1);
+		Assert.Equal(("gamePlayScene 1", 1f), (Scene, Time.timeScale));
 		Assert.False(PlayerCar_Script.disableControls);
 		Assert.Equal(0.5f, SoundController_Script.EVolume);
 		Assert.Empty(Engine.Named("LeadBoltAd"));
+		Click(900, 300);
+		Frames(1);
+		Assert.True(Drawn("resumeButtonSyle") && Time.timeScale == 0);
+		Assert.Single(Engine.Lines, l => l.StartsWith("ad:") || l.StartsWith("exception"));
+		Click(600, 200);
+		Assert.Equal((1f, false), (Time.timeScale, PlayerCar_Script.disableControls));
 		Click(900, 300);
 		Frames(1);
 		Click(700, 450);
@@ -270,6 +281,9 @@ public class JobTests
 		float step = list.scrollPosition.y - coasted;
 		Frames(1);
 		Assert.True(step > 0 && list.scrollPosition.y - coasted - step < step);
+		Engine.Touch(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 598), deltaPosition = new Vector2(0, 500) });
+		Frames(2);
+		Assert.Equal(8 * 107 - 668, list.scrollPosition.y);
 		ClickOn("\"Download\"");
 		Assert.Contains(Engine.Lines, l => l.StartsWith("url: https://example.com/game"));
 		Click(50, 40);
@@ -311,11 +325,17 @@ public class JobTests
 		Assert.NotEmpty(Engine.Named("FootprintR(Clone)"));
 		Assert.NotEmpty(Engine.Named("FootprintL(Clone)"));
 		Assert.True(Printed("audio: play footSound volume 1"));
-		Obj("Car").rigidbody.velocity = new Vector3(0, 0, 5);
+		int sounds = Engine.Lines.Count(l => l == "audio: play footSound volume 1");
+		Engine.SetAxis("Vertical", 1);
 		Frames(50);
 		Assert.False(Get<SnowGlobalControl>("SnowGlobalControl").snowFall);
 		Assert.DoesNotContain(Engine.Named("FootprintL(Clone)"), f => f.transform.position.x < 1);
-		Assert.Contains(Engine.Named("FootprintR(Clone)"), f => f.transform.position.x == 20);
+		GameObject[] tracks = Engine.Named("FootprintR(Clone)").Concat(Engine.Named("FootprintL(Clone)")).Where(f => f.transform.position.x == 20).ToArray();
+		int right = tracks.Count(f => f.name == "FootprintR(Clone)");
+		Assert.True(right > 0 && System.Math.Abs(tracks.Length - 2 * right) <= 1);
+		Assert.Equal(sounds + tracks.Length, Engine.Lines.Count(l => l == "audio: play footSound volume 1"));
+		Frames(50);
+		Assert.DoesNotContain(tracks, f => f);
 	}
 
 	[Fact]
