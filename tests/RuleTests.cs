@@ -137,6 +137,8 @@ public class RuleTests
 		Assert.Equal(0, list.TouchToRowIndex(new Vector2(500, 748)));
 		list.scrollPosition.y = 107;
 		Assert.Equal(1, list.TouchToRowIndex(new Vector2(500, 748)));
+		list.scrollPosition.y = 400;
+		Assert.Equal(8, list.TouchToRowIndex(new Vector2(500, 20)));
 		Assert.True(list.IsTouchInsideList(new Vector2(500, 400)));
 		Assert.False(list.IsTouchInsideList(new Vector2(500, 762)));
 	}
