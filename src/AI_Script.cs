@@ -50,6 +50,10 @@ public class AI_Script : MonoBehaviour {
     /// </summary>
     private bool reset = false;
     /// <summary>
+    /// True while a ResetCar coroutine waits, so that only one runs at a time.
+    /// </summary>
+    private bool resetting = false;
+    /// <summary>
     /// 0 allows one route switch. A switch sets it to 1, and each waypoint passed sets it back to
     /// 0, so the car changes route at most once per waypoint.
     /// </summary>
@@ -248,8 +252,8 @@ public class AI_Script : MonoBehaviour {
                 }
             }
         }
-        // While speed stays below 4, a new ResetCar coroutine starts on every frame.
-        if (this.rigidbody.velocity.magnitude < 4)
+        // While speed stays below 4, ResetCar starts whenever none is already running.
+        if (this.rigidbody.velocity.magnitude < 4 && !resetting)
         {
             StartCoroutine(ResetCar());
         }
@@ -304,6 +308,7 @@ public class AI_Script : MonoBehaviour {
         // seconds and then turns the car toward a waypoint on the chain chosen by route.
         if (reset)
         {
+            resetting = true;
             // The distance is always measured to the first-route waypoint. Within 10 units
             // CalculateTargetRotation2 is used, otherwise CalculateTargetRotation.
             if (Vector3.Distance(this.transform.position, activeWayPoint.transform.position) < 10)
@@ -330,6 +335,7 @@ public class AI_Script : MonoBehaviour {
                     this.rigidbody.MoveRotation(activeWayPoint2.CalculateTargetRotation(this.transform.position));
                 }
             }
+            resetting = false;
         }
     }
     

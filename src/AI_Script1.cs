@@ -44,6 +44,8 @@ public class AI_Script1 : MonoBehaviour
 
 	private bool reset;
 
+	private bool resetting;
+
 	private int path;
 
 	private int route;
@@ -197,7 +199,7 @@ public class AI_Script1 : MonoBehaviour
 			}
 			path = 1;
 		}
-		if (!(GetComponent<Rigidbody>().velocity.magnitude >= 4f))
+		if (!(GetComponent<Rigidbody>().velocity.magnitude >= 4f) && !resetting)
 		{
 			StartCoroutine_Auto(ResetCar());
 		}
@@ -246,6 +248,7 @@ public class AI_Script1 : MonoBehaviour
 	{
 		if (reset)
 		{
+			resetting = true;
 			if (Vector3.Distance(transform.position, activeWayPoint.transform.position) < 10f)
 			{
 				yield return new WaitForSeconds(3f);
@@ -270,6 +273,7 @@ public class AI_Script1 : MonoBehaviour
 					GetComponent<Rigidbody>().MoveRotation(activeWayPoint2.CalculateTargetRotation(transform.position));
 				}
 			}
+			resetting = false;
 		}
 	}
 

@@ -27,6 +27,7 @@ public class AI_Script3 : MonoBehaviour
 	float _originalRotZ;
 	bool bol1 = false;
 	bool reset = false;
+	bool resetting = false;
 	int path = 0;
 
 	int route = 1;
@@ -163,7 +164,7 @@ public class AI_Script3 : MonoBehaviour
 		int vez;
 
 		foreach (var checkpointf in GameObject.FindGameObjectsWithTag("checkpointFalse")) {
-			Transform obsTarget = null;
+			Transform obsTarget = checkpointf.transform;
 			Vector3 checkpointTargetObjDir;
 			
 			if(obsTarget == null)
@@ -186,7 +187,7 @@ public class AI_Script3 : MonoBehaviour
 						Vector3 upCheck = transform.up * systemCycle*Mathf.Sin(circleOffset)*Mathf.Sin(theta);
 
 						vez = 1;
-						if(!Physics.Raycast(transform.position, (distanceCheckCenter + sideCheck + upCheck) - transform.position, systemCycle, layerMask))
+						if(!Physics.Raycast(transform.position, (distanceCheckCenter + sideCheck + upCheck) - transform.position, systemCycle, layerMask)) {
 							vez = vez * 0;
 							if (checkpointf.name == "Checkpoint_22" && gameFinished == false){
 								
@@ -197,6 +198,7 @@ public class AI_Script3 : MonoBehaviour
 								path = 0;
 								
 							}
+						}
 						Debug.DrawLine(transform.position, (distanceCheckCenter + sideCheck + upCheck));
 					}
 				}
@@ -229,7 +231,7 @@ public class AI_Script3 : MonoBehaviour
 						}
 				}
 
-				if(rigidbody.velocity.magnitude < 4)
+				if(rigidbody.velocity.magnitude < 4 && !resetting)
 					StartCoroutine(ResetCar());
 	}
 	void OnCollisionStay(Collision collision) 
@@ -270,6 +272,7 @@ public class AI_Script3 : MonoBehaviour
 		
 
 				if (reset) {
+				resetting = true;
 				if (Vector3.Distance(transform.position, activeWayPoint.transform.position) < 10){
 				yield return new WaitForSeconds (3);
 						if (route == 1) {
@@ -288,6 +291,7 @@ public class AI_Script3 : MonoBehaviour
 						rigidbody.MoveRotation (activeWayPoint2.CalculateTargetRotation (transform.position));
 					}
 				}
+				resetting = false;
 		}
 
 

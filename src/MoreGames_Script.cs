@@ -36,6 +36,8 @@ public class MoreGames_Script : MonoBehaviour {
     public Vector2 listMargin;
     private Rect windowRect;
     private Vector2 listSize;
+    // The scroll view as DoWindow last drew it, for TouchToRowIndex.
+    private Rect viewRect;
     internal int icon_size = 100;
     // Texture 2D icons 
     public Font fontHeading;
@@ -75,7 +77,7 @@ public class MoreGames_Script : MonoBehaviour {
                 t /= inertiaDuration;
                 float frameVelocity = UnityEngine.Mathf.Lerp(scrollVelocity, 0, t);
                 scrollPosition.y += frameVelocity * Time.deltaTime;
-                if (t >= inertiaDuration)
+                if (t >= 1)
                 {
                     scrollVelocity = 0;
                 }
@@ -160,7 +162,7 @@ public class MoreGames_Script : MonoBehaviour {
                 Application.LoadLevel(mainMenuSceneName);
             }
         }
-        Rect viewRect = new Rect(listMargin.x, listMargin.y, listSize.x + 6, listSize.y);
+        viewRect = new Rect(listMargin.x, listMargin.y, listSize.x + 6, listSize.y);
         // The list's offset and height are chosen from three screen-height bands: below 768, from
         // 768 to 1000, and above 1000.
         if (Screen.height < 768)
@@ -221,15 +223,16 @@ public class MoreGames_Script : MonoBehaviour {
         // Can return indexes too high or too low, always check.
         int index = -1;
         // Touch y counts up from the screen bottom, so it is flipped to GUI space, shifted by the
-        // scroll offset and both margins, then divided by the row height. Example: screen height
-        // 720, touch y 500, scroll 100, margins 20 and 20, row height 133: 720-500+100-40 = 280,
-        // which gives index 2.
+        // scroll offset, the window margin and the top of the drawn scroll view, then divided by
+        // the row height. Example: screen height 720, touch y 500, scroll 100, window margin 20,
+        // view top 90 (list margin 20 plus 70), row height 133: 720-500+100-110 = 210, which
+        // gives index 1.
         Vector2 listSize = new Vector2(windowRect.width - 2 * listMargin.x, windowRect.height - 2 * listMargin.y);
         Rect listRect = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
         float localMouse_y = Screen.height - touchPos.y;
         localMouse_y += scrollPosition.y;
         localMouse_y -= windowMargin.y;
-        localMouse_y -= listMargin.y;
+        localMouse_y -= viewRect.y;
         index = (int)(localMouse_y / rowSize.y);
         index = UnityEngine.Mathf.Min(index, numRows);
         return index;

@@ -2,8 +2,9 @@
  * Builds and caches meshes that hold one triangle per cell of a totalWidth by totalHeight grid,
  * for screen effects. GetMeshes splits the cells into meshes of at most 21666 triangles, builds
  * each with GetMesh, and stores them in the static meshes array. A later call with the same cell
- * count returns that array as long as HasMeshes finds every entry present. Cleanup destroys the
- * meshes and clears the array, so the next GetMeshes call rebuilds them.
+ * count returns that array as long as HasMeshes finds every entry present; any other call destroys
+ * the old meshes first. Cleanup destroys the meshes and clears the array, so the next GetMeshes
+ * call rebuilds them.
  */
 using System;
 using UnityEngine;
@@ -46,6 +47,7 @@ public class Triangles : MonoBehaviour {
     public static Mesh[] GetMeshes(int totalWidth, int totalHeight)
     {
         if (HasMeshes() && currentTris == totalWidth * totalHeight) return meshes;
+        Cleanup();
         int maxTrisPerMesh = 21666;
         int totalTris = totalWidth * totalHeight;
         currentTris = totalTris;

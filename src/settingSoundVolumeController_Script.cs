@@ -133,7 +133,7 @@ public class settingSoundVolumeController_Script : MonoBehaviour
 		}
 
 		GUI.Label(new Rect(615, 170, 200, 200), "MUSIC", musicLabelStyle);
-		GUI.Label(new Rect(575, 285, 200, 200), "SOUNDS FX", musicLabelStyle);
+		GUI.Label(new Rect(575, 285, 200, 200), "SOUNDS FX", fxLabelStyle);
 		GUI.matrix = matrix;
 	}
 

@@ -50,7 +50,7 @@ public class t : MonoBehaviour{
 	public virtual void FootPrints(){
 		//Creates the footprints
 		RaycastHit hit = new RaycastHit();
-		AudioClip footSound = footSounds[Random.Range(0, footSounds.Length)];
+		AudioClip footSound = footSounds.Length > 0 ? footSounds[Random.Range(0, footSounds.Length)] : null;
 		Vector3 rayPosition = mytransform.position + offset;
 		
 		if(Physics.Raycast(rayPosition, -Vector3.up, out hit, groundDistance) && hit.collider.CompareTag("Ground") && Time.time > lastPrint + footDelay) {		

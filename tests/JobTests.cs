@@ -87,7 +87,11 @@ public class JobTests
 		Assert.Equal(2, PlayerPrefs.GetInt("SelectedPlayerCar"));
 		Click(800, 680);
 		Assert.Equal("levelScene", Scene);
-		Begin("carGarageScene");
+		PlayerPrefs.SetInt("SelectedPlayerCar", 6);
+		Engine.LoadScene("carGarageScene");
+		Frames(1);
+		Assert.True(Obj("GarageCar6").activeInHierarchy);
+		Assert.DoesNotContain(Engine.Lines, l => l.StartsWith("exception"));
 		Click(100, 680);
 		Assert.Equal("mainMenuScene", Scene);
 	}
@@ -168,14 +172,41 @@ public class JobTests
 		Assert.Equal(0, third.rigidbody.velocity.magnitude);
 		Assert.NotEqual(0, Obj("Enemy_AICar02_FL").transform.localEulerAngles.y);
 		var brain = Get<AI_Script2>("Enemy_AICar03");
-		Engine.Trigger(Obj("WayPoint_1"), third, true);
+		GameObject fourth = Obj("Enemy_AICar04");
+		// Stopped cars past a waypoint turn toward it after 3 seconds, and not again until 3 more have passed.
+		GameObject[] stopped = { Obj("Enemy_AICar01"), third, fourth };
+		foreach (GameObject car in stopped) Engine.Trigger(Obj("WayPoint_1"), car, true);
 		Assert.Equal("WayPoint_2", ((WayPoint)Field(brain, "activeWayPoint")).name);
 		Frames(160);
 		Assert.Equal(162, third.transform.eulerAngles.y, 1);
+		foreach (GameObject car in stopped) car.transform.rotation = Quaternion.identity;
+		Frames(10);
+		Assert.All(stopped, car => Assert.Equal(0, car.transform.eulerAngles.y));
+		Frames(150);
+		Assert.All(stopped, car => Assert.NotEqual(0, car.transform.eulerAngles.y));
 		Engine.Collide(second, Obj("FL_Collider"), null);
 		Assert.Contains(player.rigidbody.velocity.x, new[] { 8f, -10f });
 		Engine.DrawGizmos();
 		Assert.Contains(Engine.Lines, l => l.StartsWith("gizmo: line (56.43, 0.5, 77.67) to (91.3, 0.5, 29.67)"));
+		// Enemy 4 enters the Checkpoint_22 mark only when it faces it and some ray to it is clear.
+		Obj("Enemy_AICar05").SetActive(false);
+		fourth.transform.rotation = Quaternion.identity;
+		GameObject mark = new GameObject("Checkpoint_22") { tag = "checkpointFalse" };
+		mark.transform.position = fourth.transform.TransformPoint(new Vector3(0, 0, -10));
+		Frames(1);
+		mark.transform.position = fourth.transform.TransformPoint(new Vector3(0, 0, 10));
+		GameObject[] walls = new[] { Vector3.forward, Vector3.right, -Vector3.right, Vector3.up, -Vector3.up }.Select(side =>
+		{
+			GameObject wall = new GameObject("Wall") { layer = 8 };
+			wall.AddComponent<Collider>().size = new Vector3(20, 20, 20);
+			wall.transform.position = fourth.transform.position + side * 11.5f;
+			return wall;
+		}).ToArray();
+		Frames(1);
+		Assert.False(Printed("log: ENTROU"));
+		foreach (GameObject wall in walls) Object.Destroy(wall);
+		Frames(2);
+		Assert.True(Printed("log: ENTROU"));
 	}
 
 	[Fact]
@@ -266,22 +297,22 @@ public class JobTests
 		Frames(1);
 		var list = Get<MoreGames_Script>("MoreGames");
 		Assert.True(Drawn("\"Game 4\""));
-		Engine.Touch(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 598) });
+		Engine.Touch(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 500) });
 		Frames(1);
-		Engine.Touch(new Touch { phase = TouchPhase.Ended, position = new Vector2(500, 598) });
+		Engine.Touch(new Touch { phase = TouchPhase.Ended, position = new Vector2(500, 500) });
 		Frames(1);
 		Assert.True(Printed("log: Player selected row 1"));
-		Engine.Touch(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 598), deltaPosition = new Vector2(0, 30) });
+		Engine.Touch(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 500), deltaPosition = new Vector2(0, 30) });
 		Frames(1);
 		Assert.Equal(30, list.scrollPosition.y);
-		Engine.Touch(new Touch { phase = TouchPhase.Ended, position = new Vector2(500, 598), deltaPosition = new Vector2(0, 30), deltaTime = 0.1f });
+		Engine.Touch(new Touch { phase = TouchPhase.Ended, position = new Vector2(500, 500), deltaPosition = new Vector2(0, 30), deltaTime = 0.1f });
 		Frames(2);
 		float coasted = list.scrollPosition.y;
 		Frames(1);
 		float step = list.scrollPosition.y - coasted;
 		Frames(1);
 		Assert.True(step > 0 && list.scrollPosition.y - coasted - step < step);
-		Engine.Touch(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 598), deltaPosition = new Vector2(0, 500) });
+		Engine.Touch(new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 500), deltaPosition = new Vector2(0, 500) });
 		Frames(2);
 		Assert.Equal(8 * 107 - 668, list.scrollPosition.y);
 		ClickOn("\"Download\"");

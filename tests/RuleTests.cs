@@ -134,9 +134,9 @@ public class RuleTests
 		Begin("moreGamesListScene");
 		Frames(1);
 		var list = Get<MoreGames_Script>("MoreGames");
-		Assert.Equal(0, list.TouchToRowIndex(new Vector2(500, 748)));
+		Assert.Equal(0, list.TouchToRowIndex(new Vector2(500, 618)));
 		list.scrollPosition.y = 107;
-		Assert.Equal(1, list.TouchToRowIndex(new Vector2(500, 748)));
+		Assert.Equal(1, list.TouchToRowIndex(new Vector2(500, 618)));
 		list.scrollPosition.y = 400;
 		Assert.Equal(8, list.TouchToRowIndex(new Vector2(500, 20)));
 		Assert.True(list.IsTouchInsideList(new Vector2(500, 400)));
