@@ -1,9 +1,9 @@
 /*
  * Drives a computer opponent car along one of two waypoint chains, WayPoint2 and WayPoint, which
  * always advance together. Each FixedUpdate takes a target point from the active waypoint of the
- * chain chosen by bol1. UpdateWithTargetPosition steers the front wheels toward that point, pushes
- * the car forward if OnCollisionStay saw wheel contact, and raises drag to brake on sharp steering
- * or at named waypoints. Update casts rays ahead from both front wheels, switches chain when an
+ * chain chosen by onSecondRoute. UpdateWithTargetPosition steers the front wheels toward that
+ * point, pushes the car forward if OnCollisionStay saw wheel contact, and raises drag to brake on
+ * sharp steering or at named waypoints. Update casts rays ahead from both front wheels, switches chain when an
  * object named Body is ahead, and starts ResetCar when the car is nearly stopped. The static
  * fields are shared by every instance.
  */
@@ -24,11 +24,13 @@ public class AI_Script : MonoBehaviour {
     private bool hasWheelContact = false;
     private float steerMaxAngle = 25f;
     /// <summary>
-    /// Active waypoint on the first route, the WayPoint2 chain, followed while bol1 is false.
+    /// Active waypoint on the first route, the WayPoint2 chain, followed while onSecondRoute is
+    /// false.
     /// </summary>
     private WayPoint2 activeWayPoint;
     /// <summary>
-    /// Active waypoint on the second route, the WayPoint chain, followed while bol1 is true.
+    /// Active waypoint on the second route, the WayPoint chain, followed while onSecondRoute is
+    /// true.
     /// </summary>
     private WayPoint activeWayPoint2;
     private Transform TempPosition;
@@ -44,7 +46,7 @@ public class AI_Script : MonoBehaviour {
     /// Selects the route: false follows activeWayPoint and true follows activeWayPoint2. The
     /// forward raycasts in Update flip it.
     /// </summary>
-    private bool bol1;
+    private bool onSecondRoute;
     /// <summary>
     /// Set once the first waypoint is passed; until then ResetCar does nothing.
     /// </summary>
@@ -93,7 +95,7 @@ public class AI_Script : MonoBehaviour {
             // positive to the right, which is then converted to degrees. Example: a target 5 right
             // and 10 ahead gives 0.4636 rad, or 26.6 degrees, clamped to 25.
             float newSteer = Mathf.Atan2(relativePos.x, relativePos.z);
-            newSteer *= 57.29578f;
+            newSteer *= Mathf.Rad2Deg;
             newSteer = Mathf.Clamp(newSteer, -steerMaxAngle, steerMaxAngle);
             frontLeftWheel.localEulerAngles = new Vector3(0, newSteer, 0);
             frontRightWheel.localEulerAngles = new Vector3(0, newSteer, 0);
@@ -172,7 +174,7 @@ public class AI_Script : MonoBehaviour {
         timeCount = Time.time - time - 1;
         Vector3 targetPos;
         // route records which chain is in use, for ResetCar.
-        if (!bol1)
+        if (!onSecondRoute)
         {
             targetPos = activeWayPoint.CalculateTargetPosition(this.transform.position);
             route = 1;
@@ -208,11 +210,7 @@ public class AI_Script : MonoBehaviour {
     public virtual void Update()
     {
         Vector3 fwd = new Vector3(this.transform.forward.x, this.transform.forward.y, this.transform.forward.z) * 40;
-        Vector3 fwd2 = new Vector3(this.transform.forward.x, this.transform.forward.y, this.transform.forward.z) * 40;
         RaycastHit hit;
-        int hitInt;
-        Vector3 hitForward;
-        Transform switchTransform = null;
         // Rays start 0.6 above each front wheel and reach 40 units along the car's forward
         // direction. A hit on an object named Body flips the route once, and setting path to 1
         // stops the second ray from undoing the flip in the same frame.
@@ -222,13 +220,13 @@ public class AI_Script : MonoBehaviour {
             {
                 if (path == 0)
                 {
-                    if (bol1)
+                    if (onSecondRoute)
                     {
-                        bol1 = false;
+                        onSecondRoute = false;
                     }
                     else
                     {
-                        bol1 = true;
+                        onSecondRoute = true;
                     }
                     path = 1;
                 }
@@ -240,13 +238,13 @@ public class AI_Script : MonoBehaviour {
             {
                 if (path == 0)
                 {
-                    if (bol1)
+                    if (onSecondRoute)
                     {
-                        bol1 = false;
+                        onSecondRoute = false;
                     }
                     else
                     {
-                        bol1 = true;
+                        onSecondRoute = true;
                     }
                     path = 1;
                 }

@@ -40,7 +40,7 @@ public class AI_Script2 : MonoBehaviour
 
 	private float _originalRotZ;
 
-	private bool bol1;
+	private bool onSecondRoute;
 
 	private bool reset;
 
@@ -87,17 +87,17 @@ public class AI_Script2 : MonoBehaviour
 	{
 		if (Timer_Script.startRace && !gameFinished)
 		{
-			Vector3 vector = transform.InverseTransformPoint(target);
-			float num = Mathf.Atan2(vector.x, vector.z);
-			num *= 57.29578f;
-			num = Mathf.Clamp(num, 0f - steerMaxAngle, steerMaxAngle);
-			frontLeftWheel.localEulerAngles = new Vector3(0f, num, 0f);
-			frontRightWheel.localEulerAngles = new Vector3(0f, num, 0f);
+			Vector3 relativePos = transform.InverseTransformPoint(target);
+			float newSteer = Mathf.Atan2(relativePos.x, relativePos.z);
+			newSteer *= Mathf.Rad2Deg;
+			newSteer = Mathf.Clamp(newSteer, -steerMaxAngle, steerMaxAngle);
+			frontLeftWheel.localEulerAngles = new Vector3(0f, newSteer, 0f);
+			frontRightWheel.localEulerAngles = new Vector3(0f, newSteer, 0f);
 			GetComponent<Rigidbody>().drag = 0f;
 			if (hasWheelContact)
 			{
 				GetComponent<Rigidbody>().AddRelativeForce(0f, 0f, wheelForce);
-				if (!(Mathf.Abs(num) <= 18f) && GetComponent<Rigidbody>().velocity.magnitude > 10f)
+				if (Mathf.Abs(newSteer) > 18f && GetComponent<Rigidbody>().velocity.magnitude > 10f)
 				{
 					GetComponent<Rigidbody>().drag = 4f;
 				}
@@ -138,9 +138,9 @@ public class AI_Script2 : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		timeCount = Time.time - (float)time - 1f;
+		timeCount = Time.time - time - 1f;
 		Vector3 target;
-		if (!bol1)
+		if (!onSecondRoute)
 		{
 			target = activeWayPoint.CalculateTargetPosition(transform.position);
 			route = 1;
@@ -173,56 +173,55 @@ public class AI_Script2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 vector = new Vector3(transform.forward.x, transform.forward.y, transform.forward.z) * 40f;
+		Vector3 fwd = new Vector3(transform.forward.x, transform.forward.y, transform.forward.z) * 40f;
 		RaycastHit hitInfo = default(RaycastHit);
-		if (Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x, frontLeftWheel.transform.position.y + 0.6f, frontLeftWheel.transform.position.z), vector, out hitInfo, 40f, layerMask) && hitInfo.collider.gameObject.name == "Body" && path == 0)
+		if (Physics.Raycast(new Vector3(frontLeftWheel.transform.position.x, frontLeftWheel.transform.position.y + 0.6f, frontLeftWheel.transform.position.z), fwd, out hitInfo, 40f, layerMask) && hitInfo.collider.gameObject.name == "Body" && path == 0)
 		{
-			if (bol1)
+			if (onSecondRoute)
 			{
-				bol1 = false;
+				onSecondRoute = false;
 			}
 			else
 			{
-				bol1 = true;
+				onSecondRoute = true;
 			}
 			path = 1;
 		}
-		if (Physics.Raycast(new Vector3(frontRightWheel.transform.position.x, frontRightWheel.transform.position.y + 0.6f, frontRightWheel.transform.position.z), vector, out hitInfo, 40f, layerMask) && hitInfo.collider.gameObject.name == "Body" && path == 0)
+		if (Physics.Raycast(new Vector3(frontRightWheel.transform.position.x, frontRightWheel.transform.position.y + 0.6f, frontRightWheel.transform.position.z), fwd, out hitInfo, 40f, layerMask) && hitInfo.collider.gameObject.name == "Body" && path == 0)
 		{
-			if (bol1)
+			if (onSecondRoute)
 			{
-				bol1 = false;
+				onSecondRoute = false;
 			}
 			else
 			{
-				bol1 = true;
+				onSecondRoute = true;
 			}
 			path = 1;
 		}
-		if (!(GetComponent<Rigidbody>().velocity.magnitude >= 4f) && !resetting)
+		if (GetComponent<Rigidbody>().velocity.magnitude < 4f && !resetting)
 		{
-			StartCoroutine_Auto(ResetCar());
+			StartCoroutine(ResetCar());
 		}
 	}
 
 	public virtual void OnCollisionStay(Collision collision)
 	{
-		ContactPoint[] array = collision.contacts;
-		for (int current = 0; current < array.Length; current++)
+		foreach (ContactPoint contact in collision.contacts)
 		{
-			if (array[current].thisCollider.transform == frontLeftWheel)
+			if (contact.thisCollider.transform == frontLeftWheel)
 			{
 				hasWheelContact = true;
 			}
-			if (array[current].thisCollider.transform == frontRightWheel)
+			if (contact.thisCollider.transform == frontRightWheel)
 			{
 				hasWheelContact = true;
 			}
-			if (array[current].thisCollider.transform == backLeftWheel)
+			if (contact.thisCollider.transform == backLeftWheel)
 			{
 				hasWheelContact = true;
 			}
-			if (array[current].thisCollider.transform == backRightWheel)
+			if (contact.thisCollider.transform == backRightWheel)
 			{
 				hasWheelContact = true;
 			}
@@ -233,11 +232,11 @@ public class AI_Script2 : MonoBehaviour
 	{
 		if (collision.collider.name == "FL_Collider")
 		{
-			if (!(PlayerCar.rigidbody.position.x < GetComponent<Rigidbody>().position.x))
+			if (PlayerCar.rigidbody.position.x >= GetComponent<Rigidbody>().position.x)
 			{
 				PlayerCar.rigidbody.velocity = new Vector3(8f, 0f, PlayerCar.rigidbody.velocity.z + 5f);
 			}
-			if (!(PlayerCar.rigidbody.position.x >= GetComponent<Rigidbody>().position.x))
+			if (PlayerCar.rigidbody.position.x < GetComponent<Rigidbody>().position.x)
 			{
 				PlayerCar.rigidbody.velocity = new Vector3(-10f, 0f, PlayerCar.rigidbody.velocity.z + 5f);
 			}

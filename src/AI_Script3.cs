@@ -25,7 +25,7 @@ public class AI_Script3 : MonoBehaviour
 	bool collion = false;
 	float _originalRotX;
 	float _originalRotZ;
-	bool bol1 = false;
+	bool onSecondRoute = false;
 	bool reset = false;
 	bool resetting = false;
 	int path = 0;
@@ -42,9 +42,8 @@ public class AI_Script3 : MonoBehaviour
 
 	void Start()
 	{
-		int p = 0;
 		RaceFinishTime=0;
-		position = p;
+		position = 0;
 		activeWayPoint = WayPoint2.start;
 
 		activeWayPoint2 = WayPoint.start;
@@ -121,7 +120,7 @@ public class AI_Script3 : MonoBehaviour
 	
 	{	timeCount = Time.time - time - 1;
 		Vector3 target;
-		if (bol1 == false) {
+		if (onSecondRoute == false) {
 						target = activeWayPoint.CalculateTargetPosition (transform.position);
 						route = 1;
 		} else {
@@ -158,38 +157,33 @@ public class AI_Script3 : MonoBehaviour
 	{
 
 		Vector3 forward = new Vector3 (transform.forward.x, transform.forward.y, transform.forward.z) * 40;
-		Vector3 normalweg = new Vector3 (transform.forward.x, transform.forward.y, transform.forward.z) * 40;
 		RaycastHit hit;
-		RaycastHit hitx;
-		int vez;
 
-		foreach (var checkpointf in GameObject.FindGameObjectsWithTag("checkpointFalse")) {
-			Transform obsTarget = checkpointf.transform;
+		foreach (var checkpoint in GameObject.FindGameObjectsWithTag("checkpointFalse")) {
+			Transform obsTarget = checkpoint.transform;
 			Vector3 checkpointTargetObjDir;
 			
 			if(obsTarget == null)
 
 				checkpointTargetObjDir = transform.forward + transform.position;
 			else 
-				checkpointTargetObjDir = checkpointf.transform.position - transform.position;
+				checkpointTargetObjDir = checkpoint.transform.position - transform.position;
 			Debug.DrawLine(transform.position, checkpointTargetObjDir);
 
 			if(Vector3.Dot(transform.forward, checkpointTargetObjDir) > 0) //if facing the checkpoint
 			{
-				float systemCycle = Vector3.Distance(checkpointf.transform.position, transform.position);
+				float checkpointDistance = Vector3.Distance(checkpoint.transform.position, transform.position);
 
 				for(float circleOffset = 0; circleOffset < Mathf.PI/2; circleOffset += Mathf.PI/16)
 				{
 					for(float theta = 0; theta < Mathf.PI*2; theta += Mathf.PI/4)
 					{
-						Vector3 distanceCheckCenter = transform.position + checkpointTargetObjDir.normalized * systemCycle * Mathf.Cos(circleOffset);
-						Vector3 sideCheck = transform.right * systemCycle* Mathf.Sin(circleOffset)*Mathf.Cos(theta);
-						Vector3 upCheck = transform.up * systemCycle*Mathf.Sin(circleOffset)*Mathf.Sin(theta);
+						Vector3 distanceCheckCenter = transform.position + checkpointTargetObjDir.normalized * checkpointDistance * Mathf.Cos(circleOffset);
+						Vector3 sideCheck = transform.right * checkpointDistance* Mathf.Sin(circleOffset)*Mathf.Cos(theta);
+						Vector3 upCheck = transform.up * checkpointDistance*Mathf.Sin(circleOffset)*Mathf.Sin(theta);
 
-						vez = 1;
-						if(!Physics.Raycast(transform.position, (distanceCheckCenter + sideCheck + upCheck) - transform.position, systemCycle, layerMask)) {
-							vez = vez * 0;
-							if (checkpointf.name == "Checkpoint_22" && gameFinished == false){
+						if(!Physics.Raycast(transform.position, (distanceCheckCenter + sideCheck + upCheck) - transform.position, checkpointDistance, layerMask)) {
+							if (checkpoint.name == "Checkpoint_22" && gameFinished == false){
 								
 								Debug.Log ("ENTROU");
 								reset = true;
@@ -207,24 +201,24 @@ public class AI_Script3 : MonoBehaviour
 		}
 
 
-		if(bol1 == false){
-						if (Physics.Raycast (new Vector3 (frontLeftWheel.transform.position.x, frontLeftWheel.transform.position.y + 0.6f, frontLeftWheel.transform.position.z), normalweg, out hit, 40, layerMask)) {
+		if(onSecondRoute == false){
+						if (Physics.Raycast (new Vector3 (frontLeftWheel.transform.position.x, frontLeftWheel.transform.position.y + 0.6f, frontLeftWheel.transform.position.z), forward, out hit, 40, layerMask)) {
 								if (hit.collider.gameObject.name == "Body" && path == 0) {
 										
-										if (bol1 == false) {
-												bol1 = true;
+										if (onSecondRoute == false) {
+												onSecondRoute = true;
 										} else
-												bol1 = false;
+												onSecondRoute = false;
 										path = 1;
 								}
 								
 						}
-						if (Physics.Raycast (new Vector3 (frontRightWheel.transform.position.x, frontRightWheel.transform.position.y + 0.6f, frontRightWheel.transform.position.z), normalweg, out hit, 40, layerMask)) {
+						if (Physics.Raycast (new Vector3 (frontRightWheel.transform.position.x, frontRightWheel.transform.position.y + 0.6f, frontRightWheel.transform.position.z), forward, out hit, 40, layerMask)) {
 								if (hit.collider.gameObject.name == "Body" && path == 0) {
-										if (bol1 == false) {
-												bol1 = true;
+										if (onSecondRoute == false) {
+												onSecondRoute = true;
 										} else
-												bol1 = false;
+												onSecondRoute = false;
 										path = 1;
 								}
 							

@@ -163,7 +163,7 @@ public class JobTests
 		Race(1);
 		GameObject player = Obj("PlayerCar1"), second = Obj("Enemy_AICar02"), third = Obj("Enemy_AICar03");
 		Assert.Same(player, Get<AI_Script>("Enemy_AICar02").PlayerCar);
-		Assert.True((bool)Field(Get<AI_Script1>("Enemy_AICar01"), "bol1"));
+		Assert.True((bool)Field(Get<AI_Script1>("Enemy_AICar01"), "onSecondRoute"));
 		Engine.Collide(second, Obj("Ground"), Obj("Enemy_AICar02_FL"));
 		Frames(140);
 		Assert.Equal(0, second.rigidbody.velocity.magnitude);

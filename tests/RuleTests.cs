@@ -193,12 +193,12 @@ public class RuleTests
 		Assert.Equal(0, Drag(aside, 9));
 
 		var first = Get<AI_Script1>("Enemy_AICar01");
-		Assert.True((bool)Field(first, "bol1"));
+		Assert.True((bool)Field(first, "onSecondRoute"));
 		Frames(3);
-		Assert.True((bool)Field(first, "bol1"));
+		Assert.True((bool)Field(first, "onSecondRoute"));
 		Engine.Trigger(Obj("WayPoint_1"), Obj("Enemy_AICar01"), true);
 		Frames(1);
-		Assert.False((bool)Field(first, "bol1"));
+		Assert.False((bool)Field(first, "onSecondRoute"));
 		Assert.Equal("WayPoint_2", ((WayPoint2)Field(first, "activeWayPoint2")).name);
 	}
 }
