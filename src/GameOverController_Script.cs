@@ -65,8 +65,8 @@ public class GameOverController_Script : MonoBehaviour
 
 	public void OnGUI()
 	{
-		scale.x = (float)Screen.width / originalWidth;
-		scale.y = (float)Screen.height / originalHeight;
+		scale.x = Screen.width / originalWidth;
+		scale.y = Screen.height / originalHeight;
 		scale.z = 1;
 		Matrix4x4 svMat = GUI.matrix;
 		GUI.skin = skin;
@@ -81,18 +81,16 @@ public class GameOverController_Script : MonoBehaviour
 		GUI.Label(new Rect(300f, 275f, 200f, 200f), Timer_Script.tempHash[Timer_Script.timePositionArray[3]].ToString(), labelsSyle);
 		GUI.Label(new Rect(300f, 310f, 200f, 200f), Timer_Script.tempHash[Timer_Script.timePositionArray[4]].ToString(), labelsSyle);
 		GUI.Label(new Rect(300f, 345f, 200f, 200f), Timer_Script.tempHash[Timer_Script.timePositionArray[5]].ToString(), labelsSyle);
-		GUI.Label(new Rect(510f, 165f, 400f, 400f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[0])), labelsSyle);
-		GUI.Label(new Rect(510f, 200f, 200f, 200f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[1])), labelsSyle);
-		GUI.Label(new Rect(510f, 235f, 200f, 200f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[2])), labelsSyle);
-		GUI.Label(new Rect(510f, 275f, 200f, 200f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[3])), labelsSyle);
-		GUI.Label(new Rect(510f, 310f, 200f, 200f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[4])), labelsSyle);
-		GUI.Label(new Rect(510f, 345f, 200f, 200f), Timer_Script.setTimeFormatforDisplay(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(Timer_Script.timePositionArray[5])), labelsSyle);
+		GUI.Label(new Rect(510f, 165f, 400f, 400f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[0]), labelsSyle);
+		GUI.Label(new Rect(510f, 200f, 200f, 200f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[1]), labelsSyle);
+		GUI.Label(new Rect(510f, 235f, 200f, 200f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[2]), labelsSyle);
+		GUI.Label(new Rect(510f, 275f, 200f, 200f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[3]), labelsSyle);
+		GUI.Label(new Rect(510f, 310f, 200f, 200f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[4]), labelsSyle);
+		GUI.Label(new Rect(510f, 345f, 200f, 200f), Timer_Script.setTimeFormatforDisplay((float)Timer_Script.timePositionArray[5]), labelsSyle);
 		if (GUI.Button(new Rect(600f, 130f, 339f, 117f), string.Empty, restartButtonSyle))
 		{
 			startUpSoundController.SendMessage("playButtonSound");
-			GameObject[] array = destroyObjects;
-			GameObject[] array2 = array;
-			foreach (GameObject o in array2)
+			foreach (GameObject o in destroyObjects)
 			{
 				UnityEngine.Object.Destroy(o);
 			}
@@ -104,15 +102,15 @@ public class GameOverController_Script : MonoBehaviour
 			MainMenuController_Script.isFromGamePlay = false;
 			Application.LoadLevel("mainMenuScene");
 		}
-		if ((PlayerPrefs.GetInt("displayLevel2UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level2Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel2UnlockedTag") == 1 && PlayerPrefs.GetInt("Level2Unlocked") == 1)
 		{
 			GUI.Label(new Rect(120f, 670f, 400f, 400f), "Level 2 Unlocked", labelsSyle);
 		}
-		if ((PlayerPrefs.GetInt("displayLevel3UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level3Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel3UnlockedTag") == 1 && PlayerPrefs.GetInt("Level3Unlocked") == 1)
 		{
 			GUI.Label(new Rect(120f, 670f, 400f, 400f), "Level 3 Unlocked", labelsSyle);
 		}
-		if ((PlayerPrefs.GetInt("displayLevel4UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level4Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel4UnlockedTag") == 1 && PlayerPrefs.GetInt("Level4Unlocked") == 1)
 		{
 			GUI.Label(new Rect(120f, 670f, 400f, 400f), "Level 4 Unlocked", labelsSyle);
 		}
@@ -122,15 +120,15 @@ public class GameOverController_Script : MonoBehaviour
 
 	public virtual void levelUnlockingManagment()
 	{
-		if ((PlayerPrefs.GetInt("LevelNumer")).Equals(1) && (PlayerPrefs.GetInt("PlayerPosition")) < 4)
+		if (PlayerPrefs.GetInt("LevelNumer") == 1 && PlayerPrefs.GetInt("PlayerPosition") < 4)
 		{
 			PlayerPrefs.SetInt("Level2Unlocked", 1);
 		}
-		if ((PlayerPrefs.GetInt("LevelNumer")).Equals(2) && (PlayerPrefs.GetInt("PlayerPosition")) < 3)
+		if (PlayerPrefs.GetInt("LevelNumer") == 2 && PlayerPrefs.GetInt("PlayerPosition") < 3)
 		{
 			PlayerPrefs.SetInt("Level3Unlocked", 1);
 		}
-		if ((PlayerPrefs.GetInt("LevelNumer")).Equals(3) && (PlayerPrefs.GetInt("PlayerPosition")) < 2)
+		if (PlayerPrefs.GetInt("LevelNumer") == 3 && PlayerPrefs.GetInt("PlayerPosition") < 2)
 		{
 			PlayerPrefs.SetInt("Level4Unlocked", 1);
 		}
@@ -138,15 +136,15 @@ public class GameOverController_Script : MonoBehaviour
 
 	public void OnDestroy()
 	{
-		if ((PlayerPrefs.GetInt("displayLevel2UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level2Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel2UnlockedTag") == 1 && PlayerPrefs.GetInt("Level2Unlocked") == 1)
 		{
 			PlayerPrefs.SetInt("displayLevel2UnlockedTag", 0);
 		}
-		if ((PlayerPrefs.GetInt("displayLevel3UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level3Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel3UnlockedTag") == 1 && PlayerPrefs.GetInt("Level3Unlocked") == 1)
 		{
 			PlayerPrefs.SetInt("displayLevel3UnlockedTag", 0);
 		}
-		if ((PlayerPrefs.GetInt("displayLevel4UnlockedTag")).Equals(1) && (PlayerPrefs.GetInt("Level4Unlocked")).Equals(1))
+		if (PlayerPrefs.GetInt("displayLevel4UnlockedTag") == 1 && PlayerPrefs.GetInt("Level4Unlocked") == 1)
 		{
 			PlayerPrefs.SetInt("displayLevel4UnlockedTag", 0);
 		}

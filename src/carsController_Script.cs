@@ -266,47 +266,47 @@ public class carsController_Script : MonoBehaviour
 		positionArray[4] = enemy5_checkPoint + enemy5_lapCountCheck;
 		// The sort is ascending, so the reads below take the highest score first.
 		positionArray.sort();
-		int num = (int)positionArray[4];
-		int num2 = (int)positionArray[3];
-		int num3 = (int)positionArray[2];
-		int num4 = (int)positionArray[1];
-		int num5 = (int)positionArray[0];
+		int firstEnemyScore = (int)positionArray[4];
+		int secondEnemyScore = (int)positionArray[3];
+		int thirdEnemyScore = (int)positionArray[2];
+		int fourthEnemyScore = (int)positionArray[1];
+		int fifthEnemyScore = (int)positionArray[0];
 
 		// Ranks the player with strict comparisons against the sorted enemy scores. Example:
 		// enemies 5, 12, 30, 40 and 1210 with the player at 35 gives 35 < 40 and 35 > 30, so
 		// "3/6". If the player's score equals an enemy's score, no branch fires, and both the text
 		// and the PlayerPosition value keep their last values.
-		if (player_Postion > num)
+		if (player_Postion > firstEnemyScore)
 		{
 			positionText = "1/6";
 			PlayerPrefs.SetInt("PlayerPosition", 1);
 		}
 
-		if (player_Postion < num && player_Postion > num2)
+		if (player_Postion < firstEnemyScore && player_Postion > secondEnemyScore)
 		{
 			positionText = "2/6";
 			PlayerPrefs.SetInt("PlayerPosition", 2);
 		}
 
-		if (player_Postion < num2 && player_Postion > num3)
+		if (player_Postion < secondEnemyScore && player_Postion > thirdEnemyScore)
 		{
 			positionText = "3/6";
 			PlayerPrefs.SetInt("PlayerPosition", 3);
 		}
 
-		if (player_Postion < num3 && player_Postion > num4)
+		if (player_Postion < thirdEnemyScore && player_Postion > fourthEnemyScore)
 		{
 			positionText = "4/6";
 			PlayerPrefs.SetInt("PlayerPosition", 4);
 		}
 
-		if (player_Postion < num4 && player_Postion > num5)
+		if (player_Postion < fourthEnemyScore && player_Postion > fifthEnemyScore)
 		{
 			positionText = "5/6";
 			PlayerPrefs.SetInt("PlayerPosition", 5);
 		}
 
-		if (player_Postion < num5)
+		if (player_Postion < fifthEnemyScore)
 		{
 			positionText = "6/6";
 			PlayerPrefs.SetInt("PlayerPosition", 6);
