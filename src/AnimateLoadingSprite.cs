@@ -26,10 +26,10 @@ public class AnimateLoadingSprite : MonoBehaviour
 	{
 		int index = (int)(Time.time * fps);
 		index %= totalCells;
-		Vector2 size = new Vector2(1f / (float)colCount, 1f / (float)rowCount);
+		Vector2 size = new Vector2(1f / colCount, 1f / rowCount);
 		int uIndex = index % colCount;
 		int vIndex = index / colCount;
-		offset = new Vector2((float)(uIndex + colNumber) * size.x, 1f - size.y - (float)(vIndex + rowNumber) * size.y);
+		offset = new Vector2((uIndex + colNumber) * size.x, 1f - size.y - (vIndex + rowNumber) * size.y);
 		renderer.material.SetTextureOffset("_MainTex", offset);
 		renderer.material.SetTextureScale("_MainTex", size);
 	}

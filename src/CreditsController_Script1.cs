@@ -21,8 +21,8 @@ public class CreditsController_Script1 : MonoBehaviour
 
 	public void OnGUI()
 	{
-		scale.x = (float)Screen.width / originalWidth;
-		scale.y = (float)Screen.height / originalHeight;
+		scale.x = Screen.width / originalWidth;
+		scale.y = Screen.height / originalHeight;
 		scale.z = 1;
 		Matrix4x4 svMat = GUI.matrix;
 		GUI.skin = skin;

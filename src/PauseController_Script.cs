@@ -47,10 +47,6 @@ public class PauseController_Script : MonoBehaviour
         originalHeight = 768f;
     }
 
-    static PauseController_Script()
-    {
-    }
-
     public virtual void Start()
     {
         this.startUpSoundController = (StartUpSoundController_Script) UnityEngine.Object.FindObjectOfType(typeof (StartUpSoundController_Script));
@@ -66,8 +62,8 @@ public class PauseController_Script : MonoBehaviour
     {
         // For example, a 2048x1536 screen gives a scale of (2, 2), so the pause button authored at
         // x 877 is drawn at x 1754.
-        this.scale.x = (float) Screen.width / this.originalWidth;
-        this.scale.y = (float) Screen.height / this.originalHeight;
+        this.scale.x = Screen.width / this.originalWidth;
+        this.scale.y = Screen.height / this.originalHeight;
         this.scale.z = 1f;
         // The caller's matrix is saved and restored at the end, so other GUI drawing isn't
         // affected by this scale.
@@ -119,7 +115,7 @@ public class PauseController_Script : MonoBehaviour
                 // at zero.
                 SoundController_Script.EVolume = StartUpSoundController_Script.buttonSound.volume;
                 SoundController_Script.LVolume = 0f;
-                UnityEngine.Object.Destroy((UnityEngine.Object) GameObject.Find("LeadBoltAd"));
+                UnityEngine.Object.Destroy(GameObject.Find("LeadBoltAd"));
             }
             if (this.restarted)
             {
@@ -129,7 +125,7 @@ public class PauseController_Script : MonoBehaviour
                 this.restarted = false;
                 SoundController_Script.EVolume = StartUpSoundController_Script.buttonSound.volume;
                 SoundController_Script.LVolume = 0f;
-                UnityEngine.Object.Destroy((UnityEngine.Object) GameObject.Find("LeadBoltAd"));
+                UnityEngine.Object.Destroy(GameObject.Find("LeadBoltAd"));
             }
             if (this.called_mainMenu)
             {
@@ -142,13 +138,9 @@ public class PauseController_Script : MonoBehaviour
                 PauseController_Script.paused = false;
                 SoundController_Script.EVolume = StartUpSoundController_Script.buttonSound.volume;
                 SoundController_Script.LVolume = 0f;
-                UnityEngine.Object.Destroy((UnityEngine.Object) GameObject.Find("LeadBoltAd"));
+                UnityEngine.Object.Destroy(GameObject.Find("LeadBoltAd"));
             }
         }
         GUI.matrix = matrix;
-    }
-
-    public virtual void Main()
-    {
     }
 }

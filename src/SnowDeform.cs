@@ -66,7 +66,6 @@ public class SnowDeform : MonoBehaviour
 	public virtual void FixedUpdate()
 	{
 		transitionSpeed = SnowGlobalControl.extTransitionSpeed;
-		int snowDir = SnowGlobalControl.snowDir;
 		acum = SnowGlobalControl.varAcum;
 		snowFall = SnowGlobalControl.extSnowFall;
 		// Snow rises only while accumulation is between 0.52 and maximumHeight.
@@ -106,8 +105,6 @@ public class SnowDeform : MonoBehaviour
 
 	public virtual IEnumerator Deform()
 	{
-		bool flag = true;
-		int snowDir = SnowGlobalControl.snowDir;
 		Mesh mesh = ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh;
 		Vector3[] vertices = mesh.vertices;
 		plow = GameObject.FindWithTag("Player");
@@ -118,18 +115,18 @@ public class SnowDeform : MonoBehaviour
 			float dist = Vector3.Distance(plowTransform.position, worldVert);
 			// Example: riseScale 1, snowDir 1, deltaTime 0.02 and transitionSpeed 100 raise a
 			// vertex by 0.001 per pass.
-			if (snowRise == flag)
+			if (snowRise)
 			{
-				vertices[i].y += (float)riseScale * (float)SnowGlobalControl.snowDir * (Time.deltaTime * (transitionSpeed * 0.0005f));
+				vertices[i].y += riseScale * SnowGlobalControl.snowDir * (Time.deltaTime * (transitionSpeed * 0.0005f));
 			}
 
 			// Each vertex within plowDistance of the player, while the player moves faster than
 			// 0.1, spawns its own particle instance and is pushed down in proportion to
 			// accumulation.
-			if (!(dist >= plowDistance) && snowPlow == flag && !(SnowFootprints.playerVelocity <= 0.1f))
+			if (dist < plowDistance && snowPlow && SnowFootprints.playerVelocity > 0.1f)
 			{
 				UnityEngine.Object.Instantiate(plowParticles, plowTransform.position, Quaternion.identity);
-				vertices[i].y -= (float)plowPower * acum * (Time.deltaTime * 0.02f);
+				vertices[i].y -= plowPower * acum * (Time.deltaTime * 0.02f);
 			}
 		}
 
