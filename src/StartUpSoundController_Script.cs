@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = System.Object;
 
 [System.Serializable]
 public class StartUpSoundController_Script : MonoBehaviour
@@ -10,10 +9,6 @@ public class StartUpSoundController_Script : MonoBehaviour
     public AudioSource bgMusic;
     [System.NonSerialized]
     public static AudioSource buttonSound;
-
-    public StartUpSoundController_Script()
-    {
-    }
 
     public virtual void Start()
     {
@@ -96,9 +91,5 @@ public class StartUpSoundController_Script : MonoBehaviour
     public virtual void playButtonSound()
     {
         buttonSound.PlayOneShot(buttonSound_Clip);
-    }
-
-    public virtual void Main()
-    {
     }
 }

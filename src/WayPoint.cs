@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [System.Serializable]
 public class WayPoint : MonoBehaviour
@@ -8,10 +7,6 @@ public class WayPoint : MonoBehaviour
     public static WayPoint start;
     public WayPoint next;
     public bool isStart;
-
-    public WayPoint()
-    {
-    }
 
     public virtual Vector3 CalculateTargetPosition(Vector3 position)
     {
@@ -56,9 +51,5 @@ public class WayPoint : MonoBehaviour
     public virtual float CalPosition()
     {
         return transform.position.z;
-    }
-
-    public virtual void Main()
-    {
     }
 }

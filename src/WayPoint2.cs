@@ -1,5 +1,4 @@
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [System.Serializable]
 public class WayPoint2 : MonoBehaviour
@@ -8,10 +7,6 @@ public class WayPoint2 : MonoBehaviour
     public static WayPoint2 start;
     public WayPoint2 next;
     public bool isStart;
-
-    public WayPoint2()
-    {
-    }
 
     public virtual Vector3 CalculateTargetPosition(Vector3 position)
     {
@@ -56,9 +51,5 @@ public class WayPoint2 : MonoBehaviour
     public virtual Vector3 CalPosition()
     {
         return next.transform.position;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,22 +1,17 @@
-using Object = UnityEngine.Object;
+using UnityEngine;
 
 [System.Serializable]
-public class WheelAlignment_Script : UnityEngine.MonoBehaviour
+public class WheelAlignment_Script : MonoBehaviour
 {
-    public UnityEngine.WheelCollider CorrespondingCollider;
-    public UnityEngine.GameObject SlipPrefab;
+    public WheelCollider CorrespondingCollider;
+    public GameObject SlipPrefab;
     private float RotationValue;
-
-    public WheelAlignment_Script()
-    {
-    }
 
     public virtual void Update()
     {
-        UnityEngine.RaycastHit hit;
-        hit = new UnityEngine.RaycastHit();
-        UnityEngine.Vector3 wheelCenterPos = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
-        if (UnityEngine.Physics.Raycast(wheelCenterPos,
+        RaycastHit hit = new RaycastHit();
+        Vector3 wheelCenterPos = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
+        if (Physics.Raycast(wheelCenterPos,
                 -CorrespondingCollider.transform.up,
                 out hit,
                 CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius))
@@ -29,16 +24,11 @@ public class WheelAlignment_Script : UnityEngine.MonoBehaviour
         }
 
         this.transform.rotation = CorrespondingCollider.transform.rotation *
-            UnityEngine.Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, 0f);
-        RotationValue += CorrespondingCollider.rpm * 6 * UnityEngine.Time.deltaTime;
-        UnityEngine.WheelHit Hit;
-        Hit = new UnityEngine.WheelHit();
-        CorrespondingCollider.GetGroundHit(out Hit);
-        if (!(UnityEngine.Mathf.Abs(Hit.sidewaysSlip) <= 2) && SlipPrefab)
-            UnityEngine.Object.Instantiate(SlipPrefab, Hit.point, UnityEngine.Quaternion.identity);
-    }
-
-    public virtual void Main()
-    {
+            Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, 0f);
+        RotationValue += CorrespondingCollider.rpm * 6 * Time.deltaTime;
+        WheelHit wheelHit = new WheelHit();
+        CorrespondingCollider.GetGroundHit(out wheelHit);
+        if (Mathf.Abs(wheelHit.sidewaysSlip) > 2 && SlipPrefab)
+            Instantiate(SlipPrefab, wheelHit.point, Quaternion.identity);
     }
 }
