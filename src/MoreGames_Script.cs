@@ -75,7 +75,7 @@ public class MoreGames_Script : MonoBehaviour {
                 float t = Time.time;
                 t -= timeTouchPhaseEnded;
                 t /= inertiaDuration;
-                float frameVelocity = UnityEngine.Mathf.Lerp(scrollVelocity, 0, t);
+                float frameVelocity = Mathf.Lerp(scrollVelocity, 0, t);
                 scrollPosition.y += frameVelocity * Time.deltaTime;
                 if (t >= 1)
                 {
@@ -87,14 +87,14 @@ public class MoreGames_Script : MonoBehaviour {
         Touch touch = Input.touches[0];
         bool insideList = IsTouchInsideList(touch.position);
         // A press inside the list picks the row under the finger and stops any coasting.
-        if (touch.phase == TouchPhase.Began && false != insideList)
+        if (touch.phase == TouchPhase.Began && insideList)
         {
             selected = TouchToRowIndex(touch.position);
             previousDelta = 0;
             scrollVelocity = 0;
             return;
         }
-        if (touch.phase == TouchPhase.Canceled || false == insideList)
+        if (touch.phase == TouchPhase.Canceled || !insideList)
         {
             selected = -1;
             previousDelta = 0;
@@ -102,7 +102,7 @@ public class MoreGames_Script : MonoBehaviour {
         }
         // Dragging cancels the pick, so a scroll is not read as a tap. scrollPosition follows the
         // finger's y movement.
-        if (touch.phase == TouchPhase.Moved && false != insideList)
+        if (touch.phase == TouchPhase.Moved && insideList)
         {
             selected = -1;
             previousDelta = touch.deltaPosition.y;
@@ -113,11 +113,11 @@ public class MoreGames_Script : MonoBehaviour {
         // divided by its duration becomes the fling speed.
         if (touch.phase == TouchPhase.Ended)
         {
-            if (false != insideList)
+            if (insideList)
             {
                 if (selected > -1)
                 {
-                    UnityEngine.Debug.Log("Player selected row " + selected);
+                    Debug.Log("Player selected row " + selected);
                     return;
                 }
                 scrollVelocity = touch.deltaPosition.y / touch.deltaTime;
@@ -195,8 +195,6 @@ public class MoreGames_Script : MonoBehaviour {
             // plus the view height, are drawn, but rowRect still advances for every row.
             if (rowRect.yMax >= scrollPosition.y && rowRect.yMin <= scrollPosition.y + viewRect.height)
             {
-                bool isSelected = false;
-                string styleName = "Row Number " + i;
                 GUI.DrawTexture(new Rect(icon_size / 4, rowRect.y + icon_size / 8, icon_size, icon_size), IconGame[i], ScaleMode.ScaleToFit, true, 0);
                 // The font and font size are set on the shared GUI.skin before each label:
                 // headings use a quarter of icon_size and detail text a fifth.
@@ -217,9 +215,9 @@ public class MoreGames_Script : MonoBehaviour {
     }
     
     // END of GUI Scroll Area.
-    public virtual System.Int32 TouchToRowIndex(Vector2 touchPos)
+    public virtual int TouchToRowIndex(Vector2 touchPos)
     {
-        // Tunrs a global touch position into a local mouse position. 
+        // Turns a global touch position into a local mouse position. 
         // Can return indexes too high or too low, always check.
         int index = -1;
         // Touch y counts up from the screen bottom, so it is flipped to GUI space, shifted by the
@@ -227,26 +225,22 @@ public class MoreGames_Script : MonoBehaviour {
         // the row height. Example: screen height 720, touch y 500, scroll 100, window margin 20,
         // view top 90 (list margin 20 plus 70), row height 133: 720-500+100-110 = 210, which
         // gives index 1.
-        Vector2 listSize = new Vector2(windowRect.width - 2 * listMargin.x, windowRect.height - 2 * listMargin.y);
-        Rect listRect = new Rect(listMargin.x, listMargin.y, listSize.x, listSize.y);
         float localMouse_y = Screen.height - touchPos.y;
         localMouse_y += scrollPosition.y;
         localMouse_y -= windowMargin.y;
         localMouse_y -= viewRect.y;
         index = (int)(localMouse_y / rowSize.y);
-        index = UnityEngine.Mathf.Min(index, numRows);
+        index = Mathf.Min(index, numRows);
         return index;
     }
     
     public virtual bool IsTouchInsideList(Vector2 touchPos)
     {
-        bool isTouchInside = false;
         // GUI rects count y down from the top, so the touch is flipped before the test. The list
         // rect is offset by the window position and the list margins and sized by listSize from
         // OnGUI.
         Vector2 flippedY = new Vector2(touchPos.x, Screen.height - touchPos.y);
         Rect listRect = new Rect(listMargin.x + windowRect.x, listMargin.y + windowRect.y, listSize.x, listSize.y);
-        isTouchInside = listRect.Contains(flippedY);
-        return isTouchInside;
+        return listRect.Contains(flippedY);
     }
 }

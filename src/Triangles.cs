@@ -26,8 +26,7 @@ public class Triangles : MonoBehaviour {
     {
         // A null array gives false, but an empty array counts as complete, because TrueForAll is
         // true when there are no elements.
-        bool allPresent = meshes == null ? false : System.Array.TrueForAll(meshes, mesh => null != mesh);
-        return allPresent;
+        return meshes != null && System.Array.TrueForAll(meshes, mesh => null != mesh);
     }
     
     public static void Cleanup()
@@ -53,12 +52,12 @@ public class Triangles : MonoBehaviour {
         currentTris = totalTris;
         // Example: 320 by 240 gives 76800 triangles, so four meshes: three of 21666 triangles and
         // a last one of 11802.
-        int totalMeshes = UnityEngine.Mathf.CeilToInt(1.0f * totalTris / (1.0f * maxTrisPerMesh));
+        int totalMeshes = Mathf.CeilToInt(1.0f * totalTris / (1.0f * maxTrisPerMesh));
         meshes = new Mesh[totalMeshes];
         int meshIndex = 0;
         for (int offset = 0; offset < totalTris; offset += maxTrisPerMesh)
         {
-            int triCount = UnityEngine.Mathf.FloorToInt(UnityEngine.Mathf.Clamp(totalTris - offset, 0, maxTrisPerMesh));
+            int triCount = Mathf.FloorToInt(Mathf.Clamp(totalTris - offset, 0, maxTrisPerMesh));
             meshes[meshIndex] = GetMesh(triCount, offset, totalWidth, totalHeight);
             meshIndex++;
         }
@@ -74,15 +73,14 @@ public class Triangles : MonoBehaviour {
         Vector2[] uv = new Vector2[triCount * 3];
         Vector2[] uv2 = new Vector2[triCount * 3];
         int[] triangles = new int[triCount * 3];
-        float size = 0.0075f;
         for (int i = 0; i < triCount; i++)
         {
             int offset = i * 3;
             int index = triOffset + i;
             // Cells are numbered row by row. With width 320 and height 240, index 330 gives column
             // 10 (u 0.03125) and row 1 (v1 1/240). index / totalWidth is already integer division.
-            float u = UnityEngine.Mathf.Floor(index % totalWidth) / totalWidth;
-            float v1 = UnityEngine.Mathf.Floor(index / totalWidth) / totalHeight;
+            float u = Mathf.Floor(index % totalWidth) / totalWidth;
+            float v1 = Mathf.Floor(index / totalWidth) / totalHeight;
             // All three corners share one position, the cell's grid point mapped to -1..1 at z 1,
             // so each triangle has no area as built. uv tells the corners apart, and uv2 carries
             // the cell position.
