@@ -1,4 +1,4 @@
-using System;using Boo.Lang;
+using System;
 using UnityEngine;
 [Serializable]
 [AddComponentMenu("Camera-Control/Smooth Follow")]

@@ -1,4 +1,5 @@
-using System;using Boo.Lang;using UnityScript.Lang;
+using System;
+using UnityScript.Lang;
 using UnityEngine;
 [Serializable]
 public class CheckPointController_Script : MonoBehaviour

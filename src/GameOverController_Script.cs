@@ -1,4 +1,4 @@
-using System;using Boo.Lang;
+using System;
 using UnityEngine;
 [Serializable]
 public class GameOverController_Script : MonoBehaviour
@@ -72,7 +72,7 @@ public class GameOverController_Script : MonoBehaviour
 		GUI.skin = skin;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		GUI.skin.label.fontSize = 30;
-		GUI.Box(new Rect(0f, 0f, 1024f, 768f), string.Empty, bgLayerStyle);
+		GUI.Box(new Rect(0f, 0f, originalWidth, originalHeight), string.Empty, bgLayerStyle);
 		GUI.DrawTexture(new Rect(645f, 65f, 300f, 100f), gameOverTexture);
 		GUI.DrawTexture(new Rect(110f, 75f, 552f, 316f), resultboardTexture);
 		GUI.Label(new Rect(300f, 165f, 400f, 400f), Timer_Script.tempHash[Timer_Script.timePositionArray[0]].ToString(), labelsSyle);

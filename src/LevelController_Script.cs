@@ -69,7 +69,7 @@ public class LevelController_Script : MonoBehaviour {
 		
 		GUI.skin.label.fontSize = 30;
 		
-		GUI.Box(new Rect(0.0f, 0.0f, 1024.0f, 768.0f),string.Empty, bgLayerStyle );
+		GUI.Box(new Rect(0.0f, 0.0f, originalWidth, originalHeight),string.Empty, bgLayerStyle );
 		if(!displayPopUp1 && !displayPopUp2 && !displayPopUp3)
 		{
 			if (GUI.Button(new Rect(160.0f, 133.0f, 320.0f,220.0f),string.Empty, levelButtonsStyle  )) {

@@ -46,7 +46,7 @@ public class MainMenuController_Script : MonoBehaviour {
 		
 		GUI.skin.label.fontSize = 30;
 		
-		GUI.Box(new Rect(0.0f, 0.0f, 1024.0f, 768.0f),string.Empty, bgLayerStyle);
+		GUI.Box(new Rect(0.0f, 0.0f, originalWidth, originalHeight),string.Empty, bgLayerStyle);
 		
 		GUI.DrawTexture(new Rect(500.0f, 570.0f, 534.0f, 170.0f), logoStype );
 		

@@ -95,7 +95,7 @@ public class PauseController_Script : MonoBehaviour
             // Time is reassigned on every paused frame, so it stays frozen even if other code
             // changes it meanwhile.
             Time.timeScale = 0f;
-            GUI.Box(new Rect(0f, 0f, 1024f, 768f), string.Empty, this.bgLayerStyle);
+            GUI.Box(new Rect(0f, 0f, this.originalWidth, this.originalHeight), string.Empty, this.bgLayerStyle);
             GUI.DrawTexture(new Rect(700f, 75f, 202f, 100f), this.pauseTexture);
             GUI.DrawTexture(new Rect(150f, 500f, 534f, 170f), this.logoTexture);
             if (GUI.Button(new Rect(470f, 150f, 320f, 160f), string.Empty, this.resumeButtonSyle))

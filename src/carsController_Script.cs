@@ -318,7 +318,7 @@ public class carsController_Script : MonoBehaviour
 		// A negative dot product means the car faces more than 90° away from the forward direction
 		// of the last checkpoint reached. A checkpoint exactly at right angles still counts as the
 		// right way. Before the first checkpoint there is none to judge by, and the text stays empty.
-		if (player_checkPoint > 0 && !(Vector3.Dot(checkPointsArray[player_checkPoint - 1].transform.forward, playerCarArray[PlayerPrefs.GetInt("SelectedPlayerCar") - 1].transform.forward) >= 0))
+		if (player_checkPoint > 0 && Vector3.Dot(checkPointsArray[player_checkPoint - 1].transform.forward, playerCarArray[PlayerPrefs.GetInt("SelectedPlayerCar") - 1].transform.forward) < 0)
 		{
 			wrongWayText = "Wrong Way";
 		}

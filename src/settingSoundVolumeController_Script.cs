@@ -83,7 +83,7 @@ public class settingSoundVolumeController_Script : MonoBehaviour
 		GUI.skin = skin;
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
 		GUI.skin.label.fontSize = 30;
-		GUI.Box(new Rect(0, 0, 1024, 768), string.Empty, bgLayerStyle);
+		GUI.Box(new Rect(0, 0, originalWidth, originalHeight), string.Empty, bgLayerStyle);
 		GUI.DrawTexture(new Rect(650, 90, 272, 30), settingsTexture);
 		// The click sound is requested before the scene load begins.
 		if (GUI.Button(new Rect(130, 530, 300, 120), string.Empty, backButtonStyle))
